@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace IndexCorrelation
+{
+    /// <summary>
+    /// Sorting a list of these orders groups by the mean of their pairwise coefficients, lowest
+    /// first.
+    /// </summary>
+    class AvgRelation:IComparable
+    {
+        public List<object> ObjList { get => objList; set => objList = value; }
+        public List<double> RelationLst { get => relationLst; set => relationLst = value; }
+        /// <summary>
+        /// The getter always recomputes from RelationLst and ignores the stored field; Average
+        /// throws if RelationLst is empty, as it is for groups of one.
+        /// </summary>
+        public double AvgCoff { get => relationLst.Average(); set => avgCoff = value; }
+
+        List<object> objList = new List<object>();
+        List<double> relationLst = new List<double>();
+        double avgCoff;
+
+        public int CompareTo(object obj)
+        {
+            var another = obj as AvgRelation;
+            return AvgCoff.CompareTo(another.AvgCoff);
+        }
+    }
+}
