@@ -19,7 +19,7 @@ namespace IndexCorrelation
             string fileName = Console.ReadLine();
             // The first column is skipped in both the header and the rows, so it never becomes an
             // index.
-            using (StreamReader sr = new StreamReader(".\\"+fileName))
+            using (StreamReader sr = new StreamReader("./"+fileName))
             {
                 var head=sr.ReadLine();
                 var headLen = head.Split(',').Length;
