@@ -13,10 +13,10 @@ namespace IndexCorrelation
         public List<object> ObjList { get => objList; set => objList = value; }
         public List<double> RelationLst { get => relationLst; set => relationLst = value; }
         /// <summary>
-        /// The getter always recomputes from RelationLst and ignores the stored field; Average
-        /// throws if RelationLst is empty, as it is for groups of one.
+        /// The getter always recomputes from RelationLst and ignores the stored field; a group
+        /// with no pair, as a group of one, gets 0 like a pair with no coefficient.
         /// </summary>
-        public double AvgCoff { get => relationLst.Average(); set => avgCoff = value; }
+        public double AvgCoff { get => relationLst.DefaultIfEmpty().Average(); set => avgCoff = value; }
 
         List<object> objList = new List<object>();
         List<double> relationLst = new List<double>();

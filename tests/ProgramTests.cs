@@ -75,6 +75,13 @@ namespace IndexCorrelation.Tests
         }
 
         [Fact]
+        public void RankGroupsOfOneHaveNoPairAndGetZero()
+        {
+            var output = Run(Csv, "1", "1", "A");
+            Assert.EndsWith("回车结束\nA 平均相关性：0.0000%\n", output);
+        }
+
+        [Fact]
         public void SearchListsGroupsHoldingEveryName()
         {
             var output = Run(Csv, "3", "0", "D A");
