@@ -40,10 +40,10 @@ namespace IndexCorrelation
                 }
             }
             Console.WriteLine("已读取到以下数据：");
-            foreach (var _ in indexLst)
+            foreach (var index in indexLst)
             {
-                indexNameLst.Add(_.Name);
-                Console.WriteLine(_.Name);
+                indexNameLst.Add(index.Name);
+                Console.WriteLine(index.Name);
             }
             // Every pair is computed up front so group averages later only look coefficients up.
             var combinations = indexNameLst.Combinations(2);
@@ -148,16 +148,16 @@ namespace IndexCorrelation
 
             double s_x_2 = 0;
             double xMean = x.Average();
-            foreach (var _ in x)
+            foreach (var value in x)
             {
-                s_x_2 += Math.Pow(_ - xMean, 2);
+                s_x_2 += Math.Pow(value - xMean, 2);
             }
 
             double s_y_2 = 0;
             double yMean = y.Average();
-            foreach (var _ in y)
+            foreach (var value in y)
             {
-                s_y_2 += Math.Pow(_ - yMean, 2);
+                s_y_2 += Math.Pow(value - yMean, 2);
             }
 
             if (s_x_2 == 0 || s_y_2 == 0)
