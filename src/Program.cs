@@ -30,12 +30,12 @@ namespace IndexCorrelation
 
                 while(!sr.EndOfStream)
                 {
-                    var lst = sr.ReadLine();
-                    var lstArray = lst.Split(',');
+                    var line = sr.ReadLine();
+                    var lineArray = line.Split(',');
                     for (int i = 1; i < headLen; ++i)
                     {
                         // A row with fewer cells than the header throws here.
-                        indexLst[i - 1].Price.Add(Convert.ToDouble(lstArray[i]));
+                        indexLst[i - 1].Price.Add(Convert.ToDouble(lineArray[i]));
                     }
                 }
             }
